@@ -1,0 +1,9 @@
+namespace Ardio.Windows
+{
+	partial class CustomTextField
+	{
+		void ReleaseDesignerOutlets()
+		{
+		}
+	}
+}
