@@ -118,7 +118,7 @@ namespace Ardio
                         if (Uri.TryCreate(url, UriKind.Absolute, out downloadUri) &&
                             (downloadUri.Scheme == Uri.UriSchemeHttp || downloadUri.Scheme == Uri.UriSchemeHttps))
                         {
-                            Process.Start(downloadUri.AbsoluteUri);
+                            OpenUrl(downloadUri.AbsoluteUri);
                         }
                     }
                     else
@@ -248,7 +248,23 @@ namespace Ardio
         {
             // The query is escaped so spaces and symbols survive; a null search opens an empty
             // query.
-            Process.Start("http://www.google.com/search?q=" + (searchString == null ? "" : Uri.EscapeDataString(searchString)));
+            OpenUrl("http://www.google.com/search?q=" + (searchString == null ? "" : Uri.EscapeDataString(searchString)));
+        }
+
+        /// <summary>
+        /// Hands a URL to the browser. Where the runtime can't (Mono on Linux throws), xdg-open
+        /// is asked instead.
+        /// </summary>
+        public static void OpenUrl(string url)
+        {
+            try
+            {
+                Process.Start(url);
+            }
+            catch (System.ComponentModel.Win32Exception)
+            {
+                Process.Start("xdg-open", url);
+            }
         }
 
         /// <summary>

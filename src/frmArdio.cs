@@ -237,7 +237,7 @@ namespace Ardio {
         }
         
         private void menuSuggest_Click(object sender, System.EventArgs e) {
-            Process.Start(Constants.ardioSuggestUrl);
+            AppHelper.OpenUrl(Constants.ardioSuggestUrl);
         }
         
         private void menuUpdate_Click(object sender, System.EventArgs e) {
@@ -274,10 +274,10 @@ namespace Ardio {
             // Close, and any other return value, does nothing.
             switch(ret) {
                 case 0x2c:
-                    Process.Start(Constants.ardioWebpage);
+                    AppHelper.OpenUrl(Constants.ardioWebpage);
                     break;
                 case 0x37:
-                    Process.Start(Constants.ardioSuggestUrl);
+                    AppHelper.OpenUrl(Constants.ardioSuggestUrl);
                     break;
             }
         }
