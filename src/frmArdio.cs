@@ -75,9 +75,12 @@ namespace Ardio {
             // Places the logo now instead of waiting for the first Resize event.
             this.frmArdio_Resize(this,null);
 
-            // Restore the window position from the settings
+            // Restore the window position from the settings. Mono moves only the anchored controls
+            // that are shown, so the Stop button and the marquee are shown while the size changes.
+            btnStop.Visible = bufferBar.Visible = true;
             this.Height = Settings.prefsObject.PREF_WINDOWHEIGHT;
             this.Width = Settings.prefsObject.PREF_WINDOWWIDTH;
+            btnStop.Visible = bufferBar.Visible = false;
             if(Settings.prefsObject.PREF_WINDOWTOP != -10) { // Don't set the screen position unless it is definitely loaded, because this sets the form to CenterScreen.
                 this.Left = Settings.prefsObject.PREF_WINDOWLEFT;
                 this.Top = Settings.prefsObject.PREF_WINDOWTOP;
