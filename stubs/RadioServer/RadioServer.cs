@@ -3,6 +3,7 @@
 // the program reaches through http_proxy, so requests arrive in absolute form for any host.
 //   Streams: GET of a station path streams an endless MP3 of the tracks in tracks/ in turn, each
 //   station starting at its own place; HEAD answers 200; http_live.php?i=NAME redirects to /NAME.
+//   The tracks are encoded without the bit reservoir, so that a listener can join at any frame.
 //   Metadata: POST url and token answers the "Artist - Title" (the track's file name) that the
 //   station at url plays now, empty for no station, 403 for a wrong token.
 //   Updates: GET ardio_update.php?p=..&v=.. answers whether the version given at start is newer.
