@@ -84,6 +84,8 @@ namespace Ardio {
             if(Settings.prefsObject.PREF_WINDOWTOP != -10) { // Don't set the screen position unless it is definitely loaded, because this sets the form to CenterScreen.
                 this.Left = Settings.prefsObject.PREF_WINDOWLEFT;
                 this.Top = Settings.prefsObject.PREF_WINDOWTOP;
+                // Mono centres the window after Load unless the position is manual.
+                this.StartPosition = FormStartPosition.Manual;
             }
 
             // Fyll listboxen med alle kanalene
