@@ -63,6 +63,8 @@ public class RadioServer
             tracks.Add(track);
         }
         listener = new TcpListener(IPAddress.Loopback, port);
+        // A server started anew with another version takes the same port at once.
+        listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
     }
 
     public int Port => ((IPEndPoint)listener.LocalEndpoint).Port;
