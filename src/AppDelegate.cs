@@ -32,6 +32,15 @@ namespace Ardio
 		}
 
 		/// <summary>
+		/// Quitting closes the window, so that its delegate's WillClose keeps the frame and saves
+		/// the prefs.
+		/// </summary>
+		public override void WillTerminate(NSNotification notification)
+		{
+			ardioWinCtl.Window.Close();
+		}
+
+		/// <summary>
 		/// Channel info, search and refresh act on the current channel, so they are disabled while
 		/// nothing plays.
 		/// </summary>

@@ -1,25 +1,33 @@
-using Microsoft.Samples;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
-using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading.Tasks;
+#if !__MACOS__
+using Microsoft.Samples;
+using System.Drawing;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
+#endif
 
 namespace Ardio
 {
-    class AppHelper
+    /// <summary>
+    /// The helpers of both programs; the Windows program's own are inside !__MACOS__, the macOS
+    /// program's in AppHelper.Mac.cs.
+    /// </summary>
+    partial class AppHelper
     {
+#if !__MACOS__
         [DllImport("user32.dll", CharSet = CharSet.Auto, SetLastError = true)]
         static extern IntPtr LoadCursor(IntPtr hInstance, int lpCursorName);
+#endif
         public static readonly HttpClient restClient = new HttpClient();
 
         public enum win32cursors
@@ -46,10 +54,12 @@ namespace Ardio
             set;
         }
 
+#if !__MACOS__
         public static Cursor GetSystemCursor(win32cursors curType)
         {
             return new Cursor(LoadCursor(IntPtr.Zero, (int)curType));
         }
+#endif
 
         public static bool IsHighDPI()
         {
@@ -60,6 +70,7 @@ namespace Ardio
             return false;
         }
 
+#if !__MACOS__
         /// <summary>
         /// Fire-and-forget: an async void method, so callers cannot await it, and any network or
         /// parse failure is swallowed without a message.
@@ -92,8 +103,6 @@ namespace Ardio
                 // A reply whose "new" field is false or missing shows nothing.
                 if (uo.isNew)
                 {
-                    string whatsNew = uo.whatsnew;
-                    string newVersion = uo.version;
                     string url = uo.url;
 
                     TaskDialog td = new TaskDialog();
@@ -106,20 +115,11 @@ namespace Ardio
                     td.CustomMainIcon = parent.Icon;
                     td.WindowTitle = Application.ProductName;
                     td.MainInstruction = "En oppdatering er tilgjengelig";
-                    td.Content = "En oppdatering er tilgjengelig for Ardio\n\n" + "Ny versjon: " + newVersion +
-                       "\nDin versjon: " + Application.ProductVersion +
-                       "\n\nNytt i denne versjonen:\n" + whatsNew + "\n\nVil du laste ned oppdateringen?";
+                    td.Content = UpdateText(uo, Application.ProductVersion);
 
                     if (td.Show(parent) == 99)
                     {
-                        Uri downloadUri;
-                        // Only an absolute http or https URL from the reply is opened in the
-                        // browser; anything else is ignored without notice.
-                        if (Uri.TryCreate(url, UriKind.Absolute, out downloadUri) &&
-                            (downloadUri.Scheme == Uri.UriSchemeHttp || downloadUri.Scheme == Uri.UriSchemeHttps))
-                        {
-                            OpenUrl(downloadUri.AbsoluteUri);
-                        }
+                        OpenDownload(url);
                     }
                     else
                     {
@@ -129,6 +129,29 @@ namespace Ardio
             }
             catch (Exception ex)
             {
+            }
+        }
+#endif
+
+        /// <summary>
+        /// The text of an update offer, as both programs show it.
+        /// </summary>
+        static string UpdateText(UpdateObject uo, string currentVersion)
+        {
+            return "En oppdatering er tilgjengelig for Ardio\n\n" + "Ny versjon: " + uo.version +
+               "\nDin versjon: " + currentVersion +
+               "\n\nNytt i denne versjonen:\n" + uo.whatsnew + "\n\nVil du laste ned oppdateringen?";
+        }
+
+        static void OpenDownload(string url)
+        {
+            Uri downloadUri;
+            // Only an absolute http or https URL from the reply is opened in the
+            // browser; anything else is ignored without notice.
+            if (Uri.TryCreate(url, UriKind.Absolute, out downloadUri) &&
+                (downloadUri.Scheme == Uri.UriSchemeHttp || downloadUri.Scheme == Uri.UriSchemeHttps))
+            {
+                OpenUrl(downloadUri.AbsoluteUri);
             }
         }
 
@@ -149,6 +172,7 @@ namespace Ardio
             return sb.ToString();
         }
 
+#if !__MACOS__
         public static void SimpleAlert(string text, string title, Microsoft.Samples.TaskDialogIcon icon, Form owner)
         {
             TaskDialog loadingTd = new TaskDialog()
@@ -162,6 +186,7 @@ namespace Ardio
             loadingTd.Show(owner);
 
         }
+#endif
 
         public static async Task<string> GetFinalRedirectAsync(string url)
         {

@@ -1,11 +1,16 @@
-using NAudio.Wave;
 using System.Collections.Generic;
 using System.Linq;
+#if !__MACOS__
+using NAudio.Wave;
 using System.Windows.Forms;
+#endif
 
 namespace Ardio
 {
-    static class ChannelHelper
+    /// <summary>
+    /// The channel lists of both programs; the macOS table's is in ChannelHelper.Mac.cs.
+    /// </summary>
+    static partial class ChannelHelper
     {
         /// <summary>
         /// List with all channels
@@ -18,14 +23,11 @@ namespace Ardio
         public static List<ChannelItem> groundChannels = new List<ChannelItem>();
 
         /// <summary>
-        /// Appends the current channel list to a listbox
+        /// The channels of a channel type, as the lists show them
         /// </summary>
-        /// <param name="ltu">The listbox to append</param>
-        public static void AppendChannelsToListbox(ListBox ltu, int channelType = -1)
+        static List<ChannelItem> GetChannelList(int channelType)
         {
             var ltuSource = new List<ChannelItem>();
-           
-            ltu.Items.Clear();
 
             // Each group constant equals the id of its "flere valg" parent entry, so a parent's id
             // can select its own sub-channel list.
@@ -43,12 +45,24 @@ namespace Ardio
                 case -1:
                     ltuSource.AddRange(groundChannels);
                     break;
-                // Any unknown channel type leaves the listbox empty, since it was cleared above.
+                // Any unknown channel type leaves the list empty.
                 default:
                     break;             
             }
 
-            foreach (ChannelItem ci in ltuSource)
+            return ltuSource;
+        }
+
+#if !__MACOS__
+        /// <summary>
+        /// Appends the current channel list to a listbox
+        /// </summary>
+        /// <param name="ltu">The listbox to append</param>
+        public static void AppendChannelsToListbox(ListBox ltu, int channelType = -1)
+        {
+            ltu.Items.Clear();
+
+            foreach (ChannelItem ci in GetChannelList(channelType))
             {
                 ltu.Items.Add(ci);
             }
@@ -69,6 +83,7 @@ namespace Ardio
             else
                 ltu.ItemHeight = 56;
         }
+#endif
 
         /// <summary>
         /// Get ChannelItem from bookmark id

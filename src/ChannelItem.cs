@@ -1,4 +1,6 @@
+#if !__MACOS__
 using System.Drawing;
+#endif
 
 namespace Ardio
 {

@@ -25,5 +25,14 @@ namespace Ardio
         /// Negative so it can never collide with a real channel id or the default type of -1.
         /// </summary>
         public const int FAVORITE_CHANNELS = -455;
+
+        /// <summary>
+        /// The characters that NSEvent.Characters gives for Return, Space, Backspace and the
+        /// forward Delete key.
+        /// </summary>
+        public const char ENTER_KEY = '\r';
+        public const char SPACE_KEY = ' ';
+        public const char BACKSPACE_KEY = '\u007f';
+        public const char DELETE_KEY = '\uf728';
     }
 }

@@ -1,10 +1,15 @@
 using System;
 using System.Collections.Generic;
+#if !__MACOS__
 using System.Windows.Forms;
+#endif
 
 namespace Ardio
 {
-    public class FavoriteController
+    /// <summary>
+    /// The favourites of both programs; the macOS tables' menus are in FavoriteController.Mac.cs.
+    /// </summary>
+    public partial class FavoriteController
     {
 
 
