@@ -11,8 +11,7 @@ namespace Ardio.Tests
         [Fact]
         public void FavouritesOutliveARestartAndAPickPlays()
         {
-            FreshPrefs();
-            frmArdio form = OpenMainWindow();
+            frmArdio form = FreshMainWindow();
             var list = Get<ListBox>(form, "lstChannels");
             list.SelectedIndex = 1;
             Call(form, "menuItemAddToFavorite_Click", null, EventArgs.Empty);
@@ -29,15 +28,14 @@ namespace Ardio.Tests
                 shown = favourites.Items.Cast<ChannelItem>().ToArray();
                 height = f.Height;
                 favourites.SelectedIndex = 0;
-                Call(f, "lstChannels_KeyDown", null, new KeyEventArgs(Keys.Return));
+                Key(f, Keys.Return);
             });
             Call(form, "btnFavorites_Click", null, EventArgs.Empty);
             Assert.Equal(new[] { "P4" }, shown.Select(c => c.mainHeader));
             Assert.NotNull(shown[0].channelIcon);
             Assert.Equal(Settings.prefsObject.PREF_FAVORITEHEIGHT, height);
             Assert.Equal("P4", Get<ChannelItem>(form, "playingNow").mainHeader);
-            Call(form, "lstChannels_KeyDown", null, new KeyEventArgs(Keys.Space));
-            form.Close();
+            StopAndClose(form);
         }
 
         /// <summary>
@@ -47,8 +45,7 @@ namespace Ardio.Tests
         [Fact]
         public void ThePlayingChannelIsAddedAndDeleteRemoves()
         {
-            FreshPrefs();
-            frmArdio form = OpenMainWindow();
+            frmArdio form = FreshMainWindow();
             Call(form, "StartPlayingExtended", new ChannelItem(300, 40, "P5 Nonstop", "Nonstop hits", "http://p5n.p4groupaudio.com/P05AMH"));
             string[] afterAdd = null, afterDelete = null;
             bool offeredAgain = true;
@@ -59,7 +56,7 @@ namespace Ardio.Tests
                 afterAdd = favourites.Items.Cast<ChannelItem>().Select(c => c.mainHeader).ToArray();
                 offeredAgain = Get<Button>(f, "btnAddCurrentChannel").Visible;
                 favourites.SelectedIndex = 0;
-                Call(f, "lstChannels_KeyDown", null, new KeyEventArgs(Keys.Delete));
+                Key(f, Keys.Delete);
                 afterDelete = favourites.Items.Cast<ChannelItem>().Select(c => c.mainHeader).ToArray();
                 f.Height = 500;
                 Get<Button>(f, "btnCancel").PerformClick();
@@ -71,15 +68,13 @@ namespace Ardio.Tests
             Assert.Empty(Settings.prefsObject.PREF_FAVORITES);
             Assert.Equal(500, Settings.prefsObject.PREF_FAVORITEHEIGHT);
             Assert.Equal("P5 Nonstop", Get<ChannelItem>(form, "playingNow").mainHeader);
-            Call(form, "lstChannels_KeyDown", null, new KeyEventArgs(Keys.Space));
-            form.Close();
+            StopAndClose(form);
         }
 
         [Fact]
         public void GroupRowsOfferNoFavouriteAndStaleFavouritesDropOut()
         {
-            FreshPrefs();
-            frmArdio form = OpenMainWindow();
+            frmArdio form = FreshMainWindow();
             var list = Get<ListBox>(form, "lstChannels");
             bool offered = false;
             Get<ContextMenu>(form, "mnuFavorites").Popup += (sender, e) => offered = true;

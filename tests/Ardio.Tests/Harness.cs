@@ -103,6 +103,26 @@ namespace Ardio.Tests
             return form;
         }
 
+        public static frmArdio FreshMainWindow()
+        {
+            FreshPrefs();
+            return OpenMainWindow();
+        }
+
+        /// <summary>
+        /// A key pressed in the window's channel list.
+        /// </summary>
+        public static void Key(Form form, Keys key)
+        {
+            Call(form, "lstChannels_KeyDown", null, new KeyEventArgs(key));
+        }
+
+        public static void StopAndClose(frmArdio form)
+        {
+            Key(form, Keys.Space);
+            form.Close();
+        }
+
         public static T Get<T>(object target, string field)
         {
             return (T)target.GetType().GetField(field, Members).GetValue(target);

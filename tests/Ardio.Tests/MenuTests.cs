@@ -10,10 +10,9 @@ namespace Ardio.Tests
     {
         static frmArdio PlayP4()
         {
-            FreshPrefs();
-            frmArdio form = OpenMainWindow();
+            frmArdio form = FreshMainWindow();
             Get<ListBox>(form, "lstChannels").SelectedIndex = 1;
-            Call(form, "lstChannels_KeyDown", null, new KeyEventArgs(Keys.Enter));
+            Key(form, Keys.Enter);
             var title = Get<Label>(form, "smallStatusText");
             Assert.True(WaitFor(() => TrackTitles.Contains(title.Text)));
             return form;
@@ -37,7 +36,7 @@ namespace Ardio.Tests
 
             Press("Lukk");
             Call(form, "mainStatusText_Click", null, EventArgs.Empty);
-            Call(form, "lstChannels_KeyDown", null, new KeyEventArgs(Keys.Space));
+            Key(form, Keys.Space);
             Assert.Equal(2, BrowsedUrls().Length);
             form.Close();
         }
@@ -45,8 +44,7 @@ namespace Ardio.Tests
         [Fact]
         public void AboutShowsTheVersionAndHandsOnItsPages()
         {
-            FreshPrefs();
-            frmArdio form = OpenMainWindow();
+            frmArdio form = FreshMainWindow();
             var about = Press("Ardios nettsted");
             Call(form, "menuAbout_Click", null, EventArgs.Empty);
             Assert.Contains("Om Ardio v." + Application.ProductVersion, about);
@@ -69,15 +67,13 @@ namespace Ardio.Tests
             Assert.Equal(channels.Select(c => c.mainHeader).OrderBy(h => h), channels.Select(c => c.mainHeader));
             Assert.Equal(new[] { "P4" }, channels.Where(c => c.iconVisible).Select(c => c.mainHeader));
             Assert.True(Settings.prefsObject.PREF_SORTBYALPHA);
-            Call(form, "lstChannels_KeyDown", null, new KeyEventArgs(Keys.Space));
-            form.Close();
+            StopAndClose(form);
         }
 
         [Fact]
         public void ResizingCentresTheLogo()
         {
-            FreshPrefs();
-            frmArdio form = OpenMainWindow();
+            frmArdio form = FreshMainWindow();
             form.Width = 500;
             var logo = Get<SuperPicture>(form, "canArdioLogo");
             Assert.Equal(250 - logo.Width / 2, logo.Left);

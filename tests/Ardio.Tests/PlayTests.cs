@@ -8,11 +8,6 @@ namespace Ardio.Tests
 {
     public class PlayTests
     {
-        static void Key(Form form, Keys key)
-        {
-            Call(form, "lstChannels_KeyDown", null, new KeyEventArgs(key));
-        }
-
         static bool Playing(frmArdio form)
         {
             return Get<StreamPlayer.StreamPlayer>(form, "radioPlayer").isPlaying;
@@ -21,8 +16,7 @@ namespace Ardio.Tests
         [Fact]
         public void EnterPlaysTheChannelSpaceAndStoppStopIt()
         {
-            FreshPrefs();
-            frmArdio form = OpenMainWindow();
+            frmArdio form = FreshMainWindow();
             var list = Get<ListBox>(form, "lstChannels");
             var marquee = Get<ProgressBar>(form, "bufferBar");
             list.SelectedIndex = 1;
@@ -63,21 +57,18 @@ namespace Ardio.Tests
         [Fact]
         public void NowPlayingShowsTheTitleOfTheRedirectedStream()
         {
-            FreshPrefs();
-            frmArdio form = OpenMainWindow();
+            frmArdio form = FreshMainWindow();
             Get<ListBox>(form, "lstChannels").SelectedIndex = 0;
             Key(form, Keys.Enter);
             var title = Get<Label>(form, "smallStatusText");
             Assert.True(WaitFor(() => TrackTitles.Contains(title.Text)), title.Text);
-            Key(form, Keys.Space);
-            form.Close();
+            StopAndClose(form);
         }
 
         [Fact]
         public void NowPlayingWithoutAnAnswerOrANetwork()
         {
-            FreshPrefs();
-            frmArdio form = OpenMainWindow();
+            frmArdio form = FreshMainWindow();
             Call(form, "StartPlayingExtended", new ChannelItem(1, 1, "Ingen", "", "http://radioapp.example/"));
             var title = Get<Label>(form, "smallStatusText");
             Assert.True(WaitFor(() => title.Text == "Kanalinfo ikke tilgjengelig"), title.Text);
@@ -106,8 +97,7 @@ namespace Ardio.Tests
         [Fact]
         public void GroupRowsPlayAPickFromTheirSubChannels()
         {
-            FreshPrefs();
-            frmArdio form = OpenMainWindow();
+            frmArdio form = FreshMainWindow();
             var list = Get<ListBox>(form, "lstChannels");
             list.SelectedIndex = 2;
             string[] offered = null;
@@ -126,8 +116,7 @@ namespace Ardio.Tests
             WhenOpen(f => f is frmSelectChannel, f => Get<Button>(f, "btnCancel").PerformClick());
             Key(form, Keys.Enter);
             Assert.Equal("P5 Nonstop", Get<ChannelItem>(form, "playingNow").mainHeader);
-            Key(form, Keys.Space);
-            form.Close();
+            StopAndClose(form);
         }
     }
 }
