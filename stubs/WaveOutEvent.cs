@@ -11,7 +11,6 @@ namespace StreamPlayer
     {
         const int PeriodMilliseconds = 100;
         IWaveProvider provider;
-        Thread playbackThread;
         volatile PlaybackState playbackState = PlaybackState.Stopped;
 
         public PlaybackState PlaybackState => playbackState;
@@ -27,7 +26,7 @@ namespace StreamPlayer
         {
             if (playbackState == PlaybackState.Stopped)
             {
-                playbackThread = new Thread(PlaybackThread) { IsBackground = true };
+                var playbackThread = new Thread(PlaybackThread) { IsBackground = true };
                 playbackState = PlaybackState.Playing;
                 playbackThread.Start();
             }

@@ -79,7 +79,7 @@ namespace Ardio.Tests
         /// nothing to the browser.
         /// </summary>
         [Fact]
-        public void ARepliesWithoutANewWebVersionHandNothingOn()
+        public void RepliesWithoutANewWebVersionHandNothingOn()
         {
             FreshPrefs();
             var form = new Form();
@@ -88,7 +88,7 @@ namespace Ardio.Tests
             Assert.Empty(offers);
             Call(ProgramType("Ardio.AppHelper"), "UpdateInfo", "{\"new\":true,\"version\":\"9.0\",\"url\":\"file:///etc/passwd\"}", form);
             Assert.NotEmpty(offers);
-            Assert.True(WaitFor(() => false, 0.5) || BrowsedUrls().Length == 0);
+            WaitFor(() => false, 0.5);
             Assert.Empty(BrowsedUrls());
         }
     }

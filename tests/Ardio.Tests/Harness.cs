@@ -19,9 +19,9 @@ namespace Ardio.Tests
     static class Harness
     {
         const BindingFlags Members = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
-        public static RadioServer Server;
-        public static readonly int Port;
-        public static readonly string BrowserLog;
+        static RadioServer Server;
+        static readonly int Port;
+        static readonly string BrowserLog;
         static readonly List<System.Windows.Forms.Timer> watches = new List<System.Windows.Forms.Timer>();
 
         static Harness()
@@ -174,7 +174,7 @@ namespace Ardio.Tests
             watches.Add(timer);
         }
 
-        public static void StopWatching()
+        static void StopWatching()
         {
             watches.ForEach(timer => timer.Stop());
             watches.Clear();
@@ -195,7 +195,7 @@ namespace Ardio.Tests
             return texts;
         }
 
-        public static IEnumerable<Control> Controls(Control parent)
+        static IEnumerable<Control> Controls(Control parent)
         {
             foreach (Control child in parent.Controls)
             {
