@@ -12,7 +12,9 @@ namespace Ardio
     public partial class FavoriteController
     {
 
-
+        // Set when stored favourites can't be read, so that AddFavorite and RemoveFavorite don't
+        // save the empty list over them.
+        private bool readFailed = false;
 
         private void SaveFavorites(List<FavItem> favList)
         {
@@ -30,7 +32,7 @@ namespace Ardio
         public List<ChannelItem> GetFavoriteList()
         {
             // Any failure, including a null stored list, yields an empty list instead of an
-            // exception, so callers never see a read error.
+            // exception; readFailed tells a failure with stored favourites apart.
             try
             {
                 List<FavItem> favList = this.ReadFavorites();
@@ -50,6 +52,7 @@ namespace Ardio
             catch (Exception)
             {
                 // create empty list
+                readFailed = this.ReadFavorites() != null;
                 return new List<ChannelItem>();
             }
         }
@@ -135,6 +138,8 @@ namespace Ardio
             FavoriteController favController = new FavoriteController();
 
             List<ChannelItem> favoriteList = favController.GetFavoriteList();
+            if (favController.readFailed)
+                return false;
             // Adding a channel already present leaves the list as is, but it is still saved and
             // reported as success.
             if (!AppHelper.ContainChannel(favoriteList, channel))
@@ -143,8 +148,8 @@ namespace Ardio
 
             }
 
-            // Only the save is guarded; a false result means saving failed, not that the channel
-            // was a duplicate.
+            // A false result means the stored favourites couldn't be read or saving failed, not
+            // that the channel was a duplicate.
             try
             {
                 favController.SaveFavoriteList(favoriteList);
@@ -161,6 +166,8 @@ namespace Ardio
             FavoriteController favController = new FavoriteController();
 
             List<ChannelItem> favoriteList = favController.GetFavoriteList();
+            if (favController.readFailed)
+                return false;
             // Removing an absent channel still saves the list and returns true.
             if (AppHelper.ContainChannel(favoriteList, channel))
             {

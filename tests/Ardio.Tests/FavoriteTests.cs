@@ -72,7 +72,7 @@ namespace Ardio.Tests
         }
 
         [Fact]
-        public void GroupRowsOfferNoFavouriteAndStaleFavouritesDropOut()
+        public void GroupRowsOfferNoFavouriteStaleFavouritesDropOutAndUnreadableOnesStay()
         {
             frmArdio form = FreshMainWindow();
             var list = Get<ListBox>(form, "lstChannels");
@@ -87,6 +87,11 @@ namespace Ardio.Tests
             Settings.prefsObject.PREF_FAVORITES.Add(new FavItem(999));
             Settings.prefsObject.PREF_FAVORITES.Add(new FavItem(47));
             Assert.Equal(new[] { "P1 Finnmark" }, FavoriteController.GetFavorites().Select(c => c.mainHeader));
+
+            // A favourite that can't be read keeps an add from saving over the stored ones.
+            Settings.prefsObject.PREF_FAVORITES.Add(null);
+            FavoriteController.AddFavorite(new ChannelItem(1, 2, "P4", "Lyden av Norge", "http://radioapp.example/p4"));
+            Assert.Equal(new int?[] { 999, 47, null }, Settings.prefsObject.PREF_FAVORITES.Select(f => f?.favId));
         }
     }
 }
