@@ -168,14 +168,16 @@ namespace Ardio {
         
         /// <summary>
         /// Playback is stopped and the window geometry is written into the prefs. frmArdio_Load
-        /// reads these values back on the next start.
+        /// reads these values back on the next start. A minimized window keeps the place it is
+        /// restored to, not its off-screen one.
         /// </summary>
         private void frmArdio_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e) {
             radioPlayer.StopPlayback();
-            Settings.prefsObject.PREF_WINDOWHEIGHT = this.Height;
-            Settings.prefsObject.PREF_WINDOWWIDTH = this.Width;
-            Settings.prefsObject.PREF_WINDOWLEFT = this.Left;
-            Settings.prefsObject.PREF_WINDOWTOP = this.Top;
+            System.Drawing.Rectangle bounds = this.WindowState == FormWindowState.Minimized ? this.RestoreBounds : this.Bounds;
+            Settings.prefsObject.PREF_WINDOWHEIGHT = bounds.Height;
+            Settings.prefsObject.PREF_WINDOWWIDTH = bounds.Width;
+            Settings.prefsObject.PREF_WINDOWLEFT = bounds.Left;
+            Settings.prefsObject.PREF_WINDOWTOP = bounds.Top;
         }
         
         private void bufferTimerController_Tick(object sender, System.EventArgs e) {
