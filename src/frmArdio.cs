@@ -413,7 +413,8 @@ namespace Ardio {
             // The service needs the stream's final address rather than the configured one, so
             // redirects are resolved first. This relies on playingNow being set: StopPlaying
             // clears it and also turns off the 45 s timer and the update menu item, which are the
-            // routes back in here.
+            // routes back in here. A reply that comes after a switch or a stop is dropped.
+            ChannelItem requestedChannel = playingNow;
             string radioAudioUrl = await AppHelper.GetFinalRedirectAsync(playingNow.radioUrl);
             string submit_password = "SUBMIT_PASSWORD_PLACEHOLDER";
             string submit_salt = "SUBMIT_SALT_PLACEHOLDER";
@@ -432,7 +433,9 @@ namespace Ardio {
 
             try {
                 var response = await AppHelper.restClient.PostAsync(Constants.ardioMetadataAPIurl, content);
-                resultstring = await response.Content.ReadAsStringAsync();
+                // An error status has no title in its body, so it counts as an empty answer.
+                resultstring = response.IsSuccessStatusCode ? await response.Content.ReadAsStringAsync() : "";
+                if(requestedChannel != playingNow) return;
                 // An empty body means the service has no now-playing text for this stream.
                 if(resultstring != "") {
                     smallStatusText.Text = resultstring;

@@ -235,6 +235,8 @@ namespace Ardio.Windows
 		/// </summary>
 		public async void FetchMeta()
 		{
+			// A reply that comes after a switch or a stop is dropped.
+			var requestedChannel = playingNow;
 			var resultUrl = await AppHelper.GetFinalRedirectAsync(playingNow.radioUrl);
 
 			string first = "<TOKEN_PREFIX_PLACEHOLDER>";
@@ -254,7 +256,10 @@ namespace Ardio.Windows
 			try
 			{
 				var response = await AppHelper.restClient.PostAsync(Constants.ardioMetadataAPIurl, content);
-				result = await response.Content.ReadAsStringAsync();
+				// An error status has no title in its body, so it counts as an empty answer.
+				result = response.IsSuccessStatusCode ? await response.Content.ReadAsStringAsync() : "";
+				if (requestedChannel != playingNow)
+					return;
 				string fetchedData = result;
 				// An empty reply means no song info and leaves the notification history as it is.
 				if (fetchedData != "")
