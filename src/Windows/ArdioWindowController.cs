@@ -77,13 +77,13 @@ namespace Ardio.Windows
 		}
 
 		/// <summary>
-		/// Enter plays and Space stops, only while the channel table has focus; the cast assumes
-		/// the first responder is an NSTableView.
+		/// Enter plays and Space stops, only while the channel table has focus; a key released
+		/// elsewhere is handed on. A dead key has no characters.
 		/// </summary>
 		public override void KeyUp(NSEvent theEvent)
 		{
-			char keyPressed = theEvent.Characters[0];
-			var firstResponder = (NSTableView)Window.FirstResponder;
+			char keyPressed = theEvent.Characters.FirstOrDefault();
+			var firstResponder = Window.FirstResponder as NSTableView;
 
 			if (firstResponder == mainTable)
 			{
@@ -97,7 +97,7 @@ namespace Ardio.Windows
 				}
 			}
 			else
-				base.KeyDown(theEvent);
+				base.KeyUp(theEvent);
 		}
 
 		/// <summary>

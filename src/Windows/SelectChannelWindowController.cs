@@ -67,8 +67,9 @@ namespace Ardio.Windows
 
 		public override void KeyDown(NSEvent theEvent)
 		{
-			char keyPressed = theEvent.Characters[0];
-			var firstResponder = (NSTableView)Window.FirstResponder;
+			// A dead key has no characters, and the first responder may be the window or a button.
+			char keyPressed = theEvent.Characters.FirstOrDefault();
+			var firstResponder = Window.FirstResponder as NSTableView;
 
 			if (firstResponder == ChannelsTable)
 			{
