@@ -116,6 +116,7 @@ namespace Ardio {
             if((e.State & DrawItemState.Selected) == DrawItemState.Selected) {
                 // Item is selected
                 mainHeaderColor = System.Drawing.Brushes.White;
+                subHeaderColor.Dispose();
                 subHeaderColor = System.Drawing.Brushes.White;
                 playicon = imgres.play_invert;
                 iconIsColored = true;
@@ -126,7 +127,8 @@ namespace Ardio {
 
             // Draw background box
             if(e.Index % 2 != 0 && !iconIsColored) {
-                e.Graphics.FillRectangle(new System.Drawing.SolidBrush(System.Drawing.ColorTranslator.FromHtml("#F5F5F5")), e.Bounds);
+                using(System.Drawing.Brush stripe = new System.Drawing.SolidBrush(System.Drawing.ColorTranslator.FromHtml("#F5F5F5")))
+                    e.Graphics.FillRectangle(stripe, e.Bounds);
             }
 
             // Set default graphics
@@ -160,6 +162,8 @@ namespace Ardio {
             e.Graphics.DrawImage(item.channelIcon, (left + 5), (top + 4), channelLogoWidth, channelLogoWidth);
             e.Graphics.DrawString(item.mainHeader, System.Windows.Forms.Control.DefaultFont, mainHeaderColor, putTextOffset, mainHeaderPosY);
             e.Graphics.DrawString(item.subHeader, System.Windows.Forms.Control.DefaultFont, subHeaderColor, putTextOffset, subHeaderPosY);
+            // The grey brush was made here; the white one of a selected row is shared.
+            if(!iconIsColored) subHeaderColor.Dispose();
         }
         
         private void btnStop_Click(object sender, System.EventArgs e) {

@@ -63,6 +63,7 @@ namespace Ardio
                 {
                     drawBrush = Brushes.White; // If the selected item, set brush to white for contrast when drawing
                     // On the selection background both lines are drawn white.
+                    drawBrush2.Dispose();
                     drawBrush2 = Brushes.White; 
                     itemIsSelected = true;
                 }
@@ -72,7 +73,8 @@ namespace Ardio
                 // Bakgrunn odde linjer
                 if (e.Index % 2 != 0 && !itemIsSelected)
                 {
-                    e.Graphics.FillRectangle(new SolidBrush(ColorTranslator.FromHtml("#F5F5F5")), e.Bounds);
+                    using (Brush stripe = new SolidBrush(ColorTranslator.FromHtml("#F5F5F5")))
+                        e.Graphics.FillRectangle(stripe, e.Bounds);
                 }
 
                 int iconSize = 32;
@@ -114,6 +116,8 @@ namespace Ardio
                 // Main and subline
                 e.Graphics.DrawString(itemData.mainHeader, Control.DefaultFont, drawBrush, (float)textLeft3, (float)textLeft1);
                 e.Graphics.DrawString(itemData.subHeader, Control.DefaultFont, drawBrush2, (float)textLeft3, (float)textLeft2);
+                // The grey brush was made here; the white one of a selected row is shared.
+                if (!itemIsSelected) drawBrush2.Dispose();
             } catch (Exception) { }
         }
 
