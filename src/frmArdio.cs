@@ -229,7 +229,7 @@ namespace Ardio {
                     ChannelItem item = (ChannelItem)lstChannels.SelectedItem;
 
                     // Check for special channels
-                    if(item.id == 300 || item.id == 10000) {
+                    if(item.id == Constants.P5_CHANNELS || item.id == Constants.NRK_P1_CHANNELS) {
                         return;
                     }
                     else {
@@ -365,13 +365,11 @@ namespace Ardio {
                 // StartPlayingExtended ignores null, so a cancel leaves the current playback
                 // running.
                 switch(item.id) {
-                    case 300:
-                        // DRHitsterIndex
-                        playChannel = frmSelectChannel.SelectChannel(300, item.channelIcon, this, null);
+                    case Constants.P5_CHANNELS:
+                        playChannel = frmSelectChannel.SelectChannel(Constants.P5_CHANNELS, item.channelIcon, this, null);
                         break;
-                    case 10000:
-                        // DKIndex
-                        playChannel = frmSelectChannel.SelectChannel(10000, item.channelIcon, this, null);
+                    case Constants.NRK_P1_CHANNELS:
+                        playChannel = frmSelectChannel.SelectChannel(Constants.NRK_P1_CHANNELS, item.channelIcon, this, null);
                         break;
                     default:
                         playChannel = item;
@@ -519,7 +517,7 @@ namespace Ardio {
         private void OpenFavorites() {
             // Opens the picker on the favourites, passing the channel that is currently playing. A
             // null result (cancel) leaves playback untouched.
-            ChannelItem playingChannel = frmSelectChannel.SelectChannel(-455, imgres.favs, this, playingNow);
+            ChannelItem playingChannel = frmSelectChannel.SelectChannel(Constants.FAVORITE_CHANNELS, imgres.favs, this, playingNow);
             StartPlayingExtended(playingChannel);
         }
 

@@ -82,9 +82,9 @@ namespace Ardio
                 int textLeft2 = textTop + 21;
                 int textLeft3;
 
-                // -455 marks the favourites dialog. SelectChannel stores it here, and the same
+                // FAVORITE_CHANNELS marks the favourites dialog. SelectChannel stores it here, and the same
                 // value is passed to AppendChannelsToListbox to reload the favourites.
-                if (this.dialogType == -455) { 
+                if (this.dialogType == Constants.FAVORITE_CHANNELS) { 
                     // Favoritt, shift tekst til høyre pga ikon
                     textLeft3 = textLeft + 42;
                 } else {
@@ -99,7 +99,7 @@ namespace Ardio
                     textLeft1 = textTop + 7;
                     textLeft2 = textTop + 29;
 
-                    if (this.dialogType == -455) { 
+                    if (this.dialogType == Constants.FAVORITE_CHANNELS) { 
                         // Favoritt, shift tekst til høyre pga ikon
                         textLeft3 = textLeft + 57;
                     } else {
@@ -109,7 +109,7 @@ namespace Ardio
                 }
 
                 // Ikon for favoritter
-                if (this.dialogType == -455) { 
+                if (this.dialogType == Constants.FAVORITE_CHANNELS) { 
                     e.Graphics.DrawImage(itemData.channelIcon, textLeft + 5, textTop + 4, iconSize, iconSize);
                 }
 
@@ -129,7 +129,7 @@ namespace Ardio
             }
 
             // Slett favoritt
-            if (this.dialogType == -455 && e.KeyCode == Keys.Delete)
+            if (this.dialogType == Constants.FAVORITE_CHANNELS && e.KeyCode == Keys.Delete)
             {
                 this.RemoveFavoriteChannel();
             }
@@ -138,7 +138,7 @@ namespace Ardio
 
         private void frmSelectChannel_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (this.dialogType == -455) { 
+            if (this.dialogType == Constants.FAVORITE_CHANNELS) { 
                 // The height is stored before Dispose so it is restored on the next favourites
                 // dialog.
                 Settings.prefsObject.PREF_FAVORITEHEIGHT = this.Height;
@@ -162,7 +162,7 @@ namespace Ardio
                     var copy = (ChannelItem)this.lstChannels.SelectedItem;
 
                     // dialogType is set once per dialog, so hiding one item once is enough.
-                    if (this.dialogType == -455) { 
+                    if (this.dialogType == Constants.FAVORITE_CHANNELS) { 
                         this.menuAddFavorite.Visible = false;
                     } else { 
                             this.menuRemoveFavorite.Visible = false;
@@ -189,7 +189,7 @@ namespace Ardio
 
             // Reload the list so the new favourite shows. Hide the button so the same channel
             // cannot be added twice.
-            ChannelHelper.AppendChannelsToListbox(this.lstChannels, -455);
+            ChannelHelper.AppendChannelsToListbox(this.lstChannels, Constants.FAVORITE_CHANNELS);
 
             this.btnAddCurrentChannel.Visible = false;
         }
@@ -210,7 +210,7 @@ namespace Ardio
         {
             try { 
                 FavoriteController.RemoveFavorite((ChannelItem)this.lstChannels.SelectedItem);
-                ChannelHelper.AppendChannelsToListbox(this.lstChannels, -455);
+                ChannelHelper.AppendChannelsToListbox(this.lstChannels, Constants.FAVORITE_CHANNELS);
                 this.lstChannels.Refresh();
             } catch (Exception) { }
         }
@@ -224,7 +224,7 @@ namespace Ardio
             frm.logoCanvas.Image = icon;
             frm.dialogType = subChannelType;
 
-            if (subChannelType == -455) // Favoritter
+            if (subChannelType == Constants.FAVORITE_CHANNELS) // Favoritter
             { 
                 frm.lblVelgKanal.Text = "Favoritter";
 

@@ -169,9 +169,9 @@ namespace Ardio.Windows
 
 		public void OpenFavorites()
 		{
-			// -455 opens the chooser in favourites mode; the current channel is passed so it can
-			// be offered for adding.
-			var selChannel = SelectChannelWindow.SelectChannel(-455, imgres.favs32, Window, playingNow);
+			// FAVORITE_CHANNELS opens the chooser in favourites mode; the current channel is passed so
+			// it can be offered for adding.
+			var selChannel = SelectChannelWindow.SelectChannel(Constants.FAVORITE_CHANNELS, imgres.favs32, Window, playingNow);
 			StartPlayingExtended(selChannel);
 		}
 
@@ -198,11 +198,11 @@ namespace Ardio.Windows
 			ChannelItem playingChannel = null;
 			switch (selected.id)
 			{
-				case 300:
-					playingChannel = SelectChannelWindow.SelectChannel(300, selected.channelIcon, Window);
+				case Constants.P5_CHANNELS:
+					playingChannel = SelectChannelWindow.SelectChannel(Constants.P5_CHANNELS, selected.channelIcon, Window);
 					break;
-				case 10000:
-					playingChannel = SelectChannelWindow.SelectChannel(10000, selected.channelIcon, Window);
+				case Constants.NRK_P1_CHANNELS:
+					playingChannel = SelectChannelWindow.SelectChannel(Constants.NRK_P1_CHANNELS, selected.channelIcon, Window);
 					break;
 				default:
 					playingChannel = selected;

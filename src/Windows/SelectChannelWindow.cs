@@ -46,7 +46,7 @@ namespace Ardio.Windows
 			chanCon.LoadWindow();
 			chanCon.logoCanvas.Image = icon.Picture;
 			ChannelHelper.AppendChannelsToListbox(chanCon.ChannelsTable, subChannelType);
-			if (subChannelType == -455)
+			if (subChannelType == Constants.FAVORITE_CHANNELS)
 			{
 				chanCon.lblVelgKanal.StringValue = "Favoritter";
 				if (currentChannel != null && !FavoriteController.IsFavorite(currentChannel))

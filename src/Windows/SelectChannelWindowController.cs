@@ -33,7 +33,7 @@ namespace Ardio.Windows
 		{
 			base.AwakeFromNib();
 			ChannelsTable.DoubleClick += ChannelsTable_DoubleClick;
-			if (dialogType != -455)
+			if (dialogType != Constants.FAVORITE_CHANNELS)
 				FavoriteController.CreateAddMenu(ChannelsTable, true);
 			else
 				FavoriteController.CreateRemoveMenu(ChannelsTable);
@@ -51,7 +51,7 @@ namespace Ardio.Windows
 		partial void btnAddCurrentChannel_click(NSObject sender)
 		{
 			FavoriteController.AddFavorite(channelToAdd);
-			ChannelHelper.AppendChannelsToListbox(ChannelsTable, -455);
+			ChannelHelper.AppendChannelsToListbox(ChannelsTable, Constants.FAVORITE_CHANNELS);
 			btnAddCurrentChannel.Hidden = true;
 		}
 
@@ -60,7 +60,7 @@ namespace Ardio.Windows
 		/// </summary>
 		partial void btnCancel_click(NSObject sender)
 		{
-			if (dialogType == -455)
+			if (dialogType == Constants.FAVORITE_CHANNELS)
 				Settings.prefsObject.PREF_FAVORITEHEIGHT = (int)Window.Frame.Height;
 			Window.Close();
 		}
@@ -77,14 +77,14 @@ namespace Ardio.Windows
 				{
 					ChannelSelected((int)firstResponder.SelectedRow);
 				}
-				else if (dialogType == -455 && (keyPressed == Constants.BACKSPACE_KEY || keyPressed == Constants.DELETE_KEY))
+				else if (dialogType == Constants.FAVORITE_CHANNELS && (keyPressed == Constants.BACKSPACE_KEY || keyPressed == Constants.DELETE_KEY))
 				{
 					var indexToRemove = (int)firstResponder.SelectedRow;
 					if (indexToRemove != -1)
 					{
 						var itemToRemove = ((ListDataSource)firstResponder.DataSource).DataSourceChannels[indexToRemove];
 						FavoriteController.RemoveFavorite(itemToRemove);
-						ChannelHelper.AppendChannelsToListbox(firstResponder, -455);
+						ChannelHelper.AppendChannelsToListbox(firstResponder, Constants.FAVORITE_CHANNELS);
 					}
 				}
 			}
