@@ -52,19 +52,19 @@ namespace Ardio
                 e.Graphics.InterpolationMode = InterpolationMode.HighQualityBicubic;
 
                 ChannelItem itemData = (ChannelItem)this.lstChannels.Items[e.Index]; // Get itemData from item in listview
-                int textLeft = e.Bounds.Left; // Get left and top offset for later use when drawing...
-                int textTop = e.Bounds.Top;
+                int left = e.Bounds.Left; // Get left and top offset for later use when drawing...
+                int top = e.Bounds.Top;
 
-                Brush drawBrush = Brushes.Black;
-                Brush drawBrush2 = new SolidBrush(ColorTranslator.FromHtml("#909090"));
+                Brush mainHeaderBrush = Brushes.Black;
+                Brush subHeaderBrush = new SolidBrush(ColorTranslator.FromHtml("#909090"));
                 bool itemIsSelected = false;
 
                 if ((e.State & DrawItemState.Selected) == DrawItemState.Selected)
                 {
-                    drawBrush = Brushes.White; // If the selected item, set brush to white for contrast when drawing
+                    mainHeaderBrush = Brushes.White; // If the selected item, set brush to white for contrast when drawing
                     // On the selection background both lines are drawn white.
-                    drawBrush2.Dispose();
-                    drawBrush2 = Brushes.White; 
+                    subHeaderBrush.Dispose();
+                    subHeaderBrush = Brushes.White; 
                     itemIsSelected = true;
                 }
 
@@ -78,46 +78,46 @@ namespace Ardio
                 }
 
                 int iconSize = 32;
-                int textLeft1 = textTop + 5;
-                int textLeft2 = textTop + 21;
-                int textLeft3;
+                int mainHeaderPosY = top + 5;
+                int subHeaderPosY = top + 21;
+                int textPosX;
 
-                // FAVORITE_CHANNELS marks the favourites dialog. SelectChannel stores it here, and the same
-                // value is passed to AppendChannelsToListbox to reload the favourites.
+                // FAVORITE_CHANNELS marks the favourites dialog. SelectChannel stores it here, and
+                // the same value is passed to AppendChannelsToListbox to reload the favourites.
                 if (this.dialogType == Constants.FAVORITE_CHANNELS) { 
                     // Favoritt, shift tekst til høyre pga ikon
-                    textLeft3 = textLeft + 42;
+                    textPosX = left + 42;
                 } else {
                     // Ikke favoritt, tekst begynner lengst til venstre
-                    textLeft3 = textLeft + 10;
+                    textPosX = left + 10;
                 }
 
                 // High DPI
                 if (AppHelper.IsHighDPI())
                 {
                     iconSize = 48;
-                    textLeft1 = textTop + 7;
-                    textLeft2 = textTop + 29;
+                    mainHeaderPosY = top + 7;
+                    subHeaderPosY = top + 29;
 
                     if (this.dialogType == Constants.FAVORITE_CHANNELS) { 
                         // Favoritt, shift tekst til høyre pga ikon
-                        textLeft3 = textLeft + 57;
+                        textPosX = left + 57;
                     } else {
                         // Ikke favoritt, tekst begynner lengst til venstre
-                        textLeft3 = textLeft + 15;
+                        textPosX = left + 15;
                     }
                 }
 
                 // Ikon for favoritter
                 if (this.dialogType == Constants.FAVORITE_CHANNELS) { 
-                    e.Graphics.DrawImage(itemData.channelIcon, textLeft + 5, textTop + 4, iconSize, iconSize);
+                    e.Graphics.DrawImage(itemData.channelIcon, left + 5, top + 4, iconSize, iconSize);
                 }
 
                 // Main and subline
-                e.Graphics.DrawString(itemData.mainHeader, Control.DefaultFont, drawBrush, (float)textLeft3, (float)textLeft1);
-                e.Graphics.DrawString(itemData.subHeader, Control.DefaultFont, drawBrush2, (float)textLeft3, (float)textLeft2);
+                e.Graphics.DrawString(itemData.mainHeader, Control.DefaultFont, mainHeaderBrush, textPosX, mainHeaderPosY);
+                e.Graphics.DrawString(itemData.subHeader, Control.DefaultFont, subHeaderBrush, textPosX, subHeaderPosY);
                 // The grey brush was made here; the white one of a selected row is shared.
-                if (!itemIsSelected) drawBrush2.Dispose();
+                if (!itemIsSelected) subHeaderBrush.Dispose();
             } catch (Exception) { }
         }
 
@@ -158,8 +158,6 @@ namespace Ardio
                     // Select the item under the cursor first, because the menu handlers act on
                     // SelectedItem.
                     this.lstChannels.SelectedIndex = index;
-
-                    var copy = (ChannelItem)this.lstChannels.SelectedItem;
 
                     // dialogType is set once per dialog, so hiding one item once is enough.
                     if (this.dialogType == Constants.FAVORITE_CHANNELS) { 
