@@ -36,7 +36,7 @@ namespace Ardio {
         private SuperPicture canArdioLogo;
         private System.Windows.Forms.MenuItem menuItem1;
         private System.Windows.Forms.MenuItem menuFavoritter;
-        private System.Windows.Forms.ToolTip toolTop;
+        private System.Windows.Forms.ToolTip toolTip;
         private System.Windows.Forms.MenuItem mnuSorterAlfabetisk;
         private System.Windows.Forms.MenuItem menuItem4;
             
@@ -577,7 +577,7 @@ namespace Ardio {
             this.btnFavorites = new System.Windows.Forms.Button();
             this.mnuFavorites = new System.Windows.Forms.ContextMenu();
             this.menuItemAddToFavorite = new System.Windows.Forms.MenuItem();
-            this.toolTop = new System.Windows.Forms.ToolTip(this.components);
+            this.toolTip = new System.Windows.Forms.ToolTip(this.components);
             this.canArdioLogo = new SuperPicture();
             ((System.ComponentModel.ISupportInitialize)(this.canArdioLogo)).BeginInit();
             this.SuspendLayout();
@@ -751,7 +751,7 @@ namespace Ardio {
             this.btnFavorites.Name = "btnFavorites";
             this.btnFavorites.Size = new System.Drawing.Size(35, 33);
             this.btnFavorites.TabIndex = 7;
-            this.toolTop.SetToolTip(this.btnFavorites, "Favoritter");
+            this.toolTip.SetToolTip(this.btnFavorites, "Favoritter");
             this.btnFavorites.UseVisualStyleBackColor = true;
             this.btnFavorites.Click += new System.EventHandler(this.btnFavorites_Click);
             // 
