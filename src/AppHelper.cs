@@ -88,7 +88,7 @@ namespace Ardio
 
                 UpdateInfo(content, parent);
             }
-            catch (Exception ex)
+            catch (Exception)
             { 
                 
             }
@@ -103,8 +103,6 @@ namespace Ardio
                 // A reply whose "new" field is false or missing shows nothing.
                 if (uo.isNew)
                 {
-                    string url = uo.url;
-
                     TaskDialog td = new TaskDialog();
                     // The custom button id 99 is what Show returns when the download button is
                     // pressed; any other result, including Cancel, leaves without action.
@@ -119,15 +117,11 @@ namespace Ardio
 
                     if (td.Show(parent) == 99)
                     {
-                        OpenDownload(url);
-                    }
-                    else
-                    {
-                        return;
+                        OpenDownload(uo.url);
                     }
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
         }
@@ -160,7 +154,7 @@ namespace Ardio
         /// </summary>
         public static string GenerateHash(string input)
         {
-            var md5 = System.Security.Cryptography.MD5.Create();
+            var md5 = MD5.Create();
             var comp = md5.ComputeHash(Encoding.UTF8.GetBytes(input));
             StringBuilder sb = new StringBuilder();
 
@@ -175,7 +169,7 @@ namespace Ardio
 #if !__MACOS__
         public static void SimpleAlert(string text, string title, Microsoft.Samples.TaskDialogIcon icon, Form owner)
         {
-            TaskDialog loadingTd = new TaskDialog()
+            TaskDialog dialog = new TaskDialog()
             {
                 MainInstruction = title,
                 Content = text,
@@ -183,7 +177,7 @@ namespace Ardio
                 WindowTitle = Application.ProductName
             };
 
-            loadingTd.Show(owner);
+            dialog.Show(owner);
 
         }
 #endif
@@ -252,7 +246,7 @@ namespace Ardio
                         // Return the last known good URL
                         return newUrl;
                     }
-                    catch (Exception ex)
+                    catch (Exception)
                     {
                         // Any non-web failure, such as a malformed Location that Uri cannot parse,
                         // yields null rather than a URL.
