@@ -145,7 +145,7 @@ namespace Ardio
             // Entries marked "flere valg" have an empty stream URL; their id (300 or 10000) opens
             // a sub-channel group instead of playing. Each favId must be unique across this list
             // and the sub-channel lists.
-            List<ChannelItem> groundChannels = new List<ChannelItem>()
+            return new List<ChannelItem>()
             {
                 //PRIVART
                 new ChannelItem(100, 1, "Radio Norge", "Variert musikk fra de siste 4 tiår", "http://tx-bauerno.sharp-stream.com/http_live.php?i=radionorge_no_mp3", imgres.radionorge, Constants.LEGAL_BAUER),
@@ -188,8 +188,6 @@ namespace Ardio
                 new ChannelItem(11100, 34, "NRK Sport", "Sportsnyheter og resultater", "http://lyd.nrk.no/nrk_radio_sport_mp3_m", imgres.nrksport, Constants.LEGAL_NRK),
                 new ChannelItem(11200, 35, "NRK Super", "For barn og unge", "http://lyd.nrk.no/nrk_radio_super_mp3_h", imgres.nrksuper, Constants.LEGAL_NRK)
             };
-
-            return groundChannels;
         }
 
         /// <summary>
@@ -197,13 +195,11 @@ namespace Ardio
         /// </summary>
         public static List<ChannelItem> GetP5Channels()
         {
-            var allChannels = new List<ChannelItem>()
+            return new List<ChannelItem>()
             {
                 new ChannelItem(300, 36, "P5 Hits", "Norges største hits", "http://p5.p4groupaudio.com/P05_MH"),
                 new ChannelItem(300, 40, "P5 Nonstop", "Nonstop hits", "http://p5n.p4groupaudio.com/P05AMH")
             };
-
-            return allChannels;
         }
 
         /// <summary>
@@ -212,7 +208,7 @@ namespace Ardio
         /// </summary>
         public static List<ChannelItem> GetNRKp1Channels()
         {
-            var allChannels = new List<ChannelItem>()
+            return new List<ChannelItem>()
             {
                 new ChannelItem(10000, 46, "P1 Buskerud", "", "http://lyd.nrk.no/nrk_radio_p1_buskerud_mp3_m"),
                 new ChannelItem(10000, 47, "P1 Finnmark", "", "http://lyd.nrk.no/nrk_radio_p1_finnmark_mp3_m"),
@@ -230,8 +226,6 @@ namespace Ardio
                 new ChannelItem(10000, 59, "P1 Vestfold", "", "http://lyd.nrk.no/nrk_radio_p1_vestfold_mp3_m"),
                 new ChannelItem(10000, 60, "P1 Østfold", "", "http://lyd.nrk.no/nrk_radio_p1_ostfold_mp3_m")
             };
-
-            return allChannels;
         }
     }
 }
