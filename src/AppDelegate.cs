@@ -52,7 +52,7 @@ namespace Ardio
 				case "menuChannelInfo":
 				case "menuSok":
 				case "menuUpdate":
-					return ardioWinCtl.playingNow != null ? true : false;
+					return ardioWinCtl.playingNow != null;
 			}
 			return true;
 		}

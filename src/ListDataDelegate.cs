@@ -33,7 +33,7 @@ namespace Ardio
             if (cell.imgLogo != null)
                 cell.imgLogo.Image = item.channelIcon?.Picture;
             if (cell.imgPlaying != null)
-                cell.imgPlaying.Hidden = item.iconVisible ? false : true;
+                cell.imgPlaying.Hidden = !item.iconVisible;
 
 			return cell;
         }

@@ -260,14 +260,13 @@ namespace Ardio.Windows
 				result = response.IsSuccessStatusCode ? await response.Content.ReadAsStringAsync() : "";
 				if (requestedChannel != playingNow)
 					return;
-				string fetchedData = result;
 				// An empty reply means no song info and leaves the notification history as it is.
-				if (fetchedData != "")
+				if (result != "")
 				{
 					InvokeOnMainThread(() =>
 					{
-						smallStatusText.StringValue = fetchedData;
-						NotifyMacOS(fetchedData);
+						smallStatusText.StringValue = result;
+						NotifyMacOS(result);
 					});
 				}
 				else

@@ -104,8 +104,7 @@ namespace Ardio.Windows
 		{
 			if (index != -1)
 			{
-				var selected = ((ListDataSource)ChannelsTable.DataSource).DataSourceChannels[index];
-				selectedChannel = selected;
+				selectedChannel = ((ListDataSource)ChannelsTable.DataSource).DataSourceChannels[index];
 				Close();
 			}
 		}
