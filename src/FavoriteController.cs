@@ -23,9 +23,7 @@ namespace Ardio
 
         private List<FavItem> ReadFavorites()
         {
-            List<FavItem> favList = Settings.prefsObject.PREF_FAVORITES;
-
-            return favList;
+            return Settings.prefsObject.PREF_FAVORITES;
         }
 
 
